@@ -20,9 +20,9 @@ namespace Tools.GameLauncher
                     .FirstOrDefault(p => p.Id != currentProcess.Id);
             if (@process == null)
                 return IntPtr.Zero;
-            // Takes the first handle in thread order; First throws InvalidOperationException when
-            // the process owns no top-level windows.
-            return EnumerateProcessWindowHandles(@process.Id).First();
+            // Takes the first handle in thread order, or a zero handle when the process owns no
+            // top-level windows yet.
+            return EnumerateProcessWindowHandles(@process.Id).FirstOrDefault();
         }
 
         public static IEnumerable<IntPtr> EnumerateProcessWindowHandles(int processId)

@@ -25,7 +25,8 @@ namespace Launcher.Common.CustomControls
         protected override void OnPaint(PaintEventArgs e)
         {
             // Clear control by background color.
-            e.Graphics.FillRectangle(new SolidBrush(BackColor), ClientRectangle);
+            using (var backBrush = new SolidBrush(BackColor))
+                e.Graphics.FillRectangle(backBrush, ClientRectangle);
             using (var gp = new GraphicsPath())
             using (var outline = new Pen(OutlineForeColor, OutlineWidth) { LineJoin = LineJoin.Round })
             using (var sf = new StringFormat())

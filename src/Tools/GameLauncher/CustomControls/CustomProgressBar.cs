@@ -18,13 +18,13 @@ namespace Tools.GameLauncher.CustomControls
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            var rec = e.ClipRectangle;
+            var rec = ClientRectangle;
 
             // With width 200, Value 50 and Maximum 100, the fill is 96 wide. It is drawn from x 2,
             // which leaves a 2-pixel margin on each side.
             rec.Width = (int)(rec.Width * (Value / (double)Maximum)) - 4;
             if (ProgressBarRenderer.IsSupported)
-                ProgressBarRenderer.DrawHorizontalBar(e.Graphics, e.ClipRectangle);
+                ProgressBarRenderer.DrawHorizontalBar(e.Graphics, ClientRectangle);
             rec.Height = rec.Height - 4;
             e.Graphics.FillRectangle(FillBrush, 2, 2, rec.Width, rec.Height);
         }
