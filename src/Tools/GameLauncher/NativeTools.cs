@@ -13,16 +13,16 @@ namespace Tools.GameLauncher
     {
         public static IntPtr FindHWND(string processName)
         {
-            var @currentProcess = Process.GetCurrentProcess();
+            var currentProcess = Process.GetCurrentProcess();
             // Skipping the current process lets a second launcher instance find the first one
             // rather than itself.
-            var @process = Process.GetProcessesByName(processName)
+            var process = Process.GetProcessesByName(processName)
                     .FirstOrDefault(p => p.Id != currentProcess.Id);
-            if (@process == null)
+            if (process == null)
                 return IntPtr.Zero;
             // Takes the first handle in thread order, or a zero handle when the process owns no
             // top-level windows yet.
-            return EnumerateProcessWindowHandles(@process.Id).FirstOrDefault();
+            return EnumerateProcessWindowHandles(process.Id).FirstOrDefault();
         }
 
         public static IEnumerable<IntPtr> EnumerateProcessWindowHandles(int processId)
