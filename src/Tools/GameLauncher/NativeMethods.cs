@@ -62,7 +62,7 @@ namespace Tools.GameLauncher
         [StructLayout(LayoutKind.Sequential)]
         public struct COPYDATASTRUCT
         {
-            public IntPtr dwData;        // plug-specified data
+            public IntPtr dwData;        // sender-specified data
             public int cbData;              // size, in bytes, of lpData
             public IntPtr lpData;        // pointer to data to send
         }
